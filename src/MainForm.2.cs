@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Resources;
@@ -299,6 +300,9 @@ namespace GL200MT
                         NUM_GSMinterval_GTNTS.Value = int.Parse(BODYS[8]);
                         break;
                     case "GTUDF":
+                        // The group id comes first: its handler loads that group's record, which
+                        // the fields below then overwrite.
+                        NUM_GroupId_GTUDF.Value = int.Parse(BODYS[3]);
                         int inputMask = System.Convert.ToInt32(BODYS[4], 16);
                         System.Windows.Forms.CheckedListBox.ObjectCollection items_Input = CLB_InputIdMask_GTUDF.Items;
                         for (int i = 0; i < items_Input.Count; i++)
@@ -312,7 +316,6 @@ namespace GL200MT
                         for (int i = 0; i < items_Out.Count; i++)
                             CLB_StocmdIdMask_GTUDF.SetItemChecked(i, (outMask & (1 << i)) > 0);
                         COB_Mode_GTUDF.SelectedIndex = int.Parse(BODYS[2]);
-                        NUM_GroupId_GTUDF.Value = int.Parse(BODYS[3]);
                         NUM_DebounceTime_GTUDF.Value = int.Parse(BODYS[5]);
                         COB_StocmdAck_GTUDF.SelectedIndex = int.Parse(BODYS[9]);
                         break;
@@ -487,10 +490,10 @@ namespace GL200MT
         }
 
         /// <summary>
-        /// Queues every stored GTUDF record as a batch. Each sent command whose returned head is
+        /// Queues every command of a batch (its label, its AT command), titled action and label. Each sent command whose returned head is
         /// non-empty is recorded in dicCommands, which the reply handler uses to track progress.
         /// </summary>
-        private void ExecuteGTUDFAll()
+        private void ExecuteBatch(string action, List<KeyValuePair<string, string>> commands)
         {
             // Without an open port nothing is queued, and a balloon tip is shown for five seconds
             // instead.
@@ -524,16 +527,11 @@ namespace GL200MT
             AtHead = ExecuteCmd("AT+EGMR=0,7", "Read IMEI", CommandType.SingleCommand, true);
             if (!AtHead.Equals(""))
                 dicCommands.Add(AtHead, "Read IMEI");
-            for (int i = 0; i < READDATA_GTUDF_ITME_LIST.Length; i++)
+            foreach (KeyValuePair<string, string> command in commands)
             {
-                // Empty slots in the record list are skipped, but the index i still names the
-                // slot, so the labels keep the slot numbers.
-                if (READDATA_GTUDF_ITME_LIST[i] != null)
-                {
-                    AtHead = ExecuteCmd(READDATA_GTUDF_ITME_LIST[i].ToString(), "Write GTUDF" + i.ToString(), CommandType.SingleCommand);
-                    if (!AtHead.Equals(""))
-                        dicCommands.Add(AtHead, "GTUDF" + i.ToString());
-                }
+                AtHead = ExecuteCmd(command.Value, action + command.Key, CommandType.SingleCommand);
+                if (!AtHead.Equals(""))
+                    dicCommands.Add(AtHead, command.Key);
             }
             //Open SlowClockControl
             if (Program.bEnableSlowClockControl)

@@ -308,9 +308,8 @@ namespace GL200MT
 
         private void NUM_StoreCmdId_GTUDF_ValueChanged(object sender, EventArgs e)
         {
-            // The index comes from NUM_GroupId_GTUDF, not from NUM_StoreCmdId_GTUDF, whose change
-            // raised this event. A null entry means nothing has been read for that group, and the
-            // form falls back to defaults.
+            // This is NUM_GroupId_GTUDF's change handler, and the group id is the index. A null
+            // entry means nothing has been read for that group, and the form falls back to defaults.
             READDATA_GTUDF_IMEI datareadEachStocmd = READDATA_GTUDF_ITME_LIST[System.Convert.ToInt32(this.NUM_GroupId_GTUDF.Value)];
             if (datareadEachStocmd != null)
             {
