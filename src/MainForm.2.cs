@@ -490,8 +490,9 @@ namespace GL200MT
         }
 
         /// <summary>
-        /// Queues every command of a batch (its label, its AT command), titled action and label. Each sent command whose returned head is
-        /// non-empty is recorded in dicCommands, which the reply handler uses to track progress.
+        /// Queues a batch: each command (label, AT command) is sent titled action and label. Each
+        /// sent command whose returned head is non-empty is recorded in dicCommands, which the
+        /// reply handler uses to track progress.
         /// </summary>
         private void ExecuteBatch(string action, List<KeyValuePair<string, string>> commands)
         {
