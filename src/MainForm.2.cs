@@ -49,10 +49,11 @@ namespace GL200MT
                         CB_ReportMode_GB_GTSRI_BasicSetting.SelectedIndex = int.Parse(BODYS[2]);
                         CB_BufferEnableNew_GB_GTSRI_OtherSetting.SelectedIndex = int.Parse(BODYS[4]);
                         TB_MainServerIP_GB_GTSRI_BackendServerSetting.Text = BODYS[5];
-                        // An empty port field becomes 0 rather than failing int.Parse. The GTQSS
-                        // branch has no such guard for its port fields.
+                        // An empty port field becomes 0 and an empty backup IP clears its box,
+                        // rather than failing the parse. The GTQSS branch does the same.
                         NUD_MainServerPort_GB_GTSRI_BackendServerSetting.Value = (BODYS[6] == "") ? 0 : int.Parse(BODYS[6]);
-                        IPC_BackupServerIP_GB_GTSRI_BackendServerSetting.SetAddressBytes(System.Net.IPAddress.Parse(BODYS[7].Equals("0.0.0.0") ? "192.0.0.0" : BODYS[7]).GetAddressBytes());
+                        if (BODYS[7] == "") IPC_BackupServerIP_GB_GTSRI_BackendServerSetting.Text = "";
+                        else IPC_BackupServerIP_GB_GTSRI_BackendServerSetting.SetAddressBytes(System.Net.IPAddress.Parse(BODYS[7].Equals("0.0.0.0") ? "192.0.0.0" : BODYS[7]).GetAddressBytes());
                         NUD_BackupServerPort_GB_GTSRI_BackendServerSetting.Value = (BODYS[8] == "") ? 0 : int.Parse(BODYS[8]);
                         TB_SMSGateway_GB_GTSRI_OtherSetting.Text = BODYS[9];
                         NUD_HeartbeatInterval_GB_GTSRI_OtherSetting.Value = int.Parse(BODYS[10]);
@@ -65,9 +66,10 @@ namespace GL200MT
                         CB_ReportMode_GB_GTQSS_BasicSetting.SelectedIndex = int.Parse(BODYS[5]);
                         CB_BufferEnable_GB_GTQSS_OtherSetting.SelectedIndex = int.Parse(BODYS[7]);
                         TB_MainServerIP_GB_GTQSS_BackendServerSetting.Text = BODYS[8];
-                        NUD_MainServerPort_GB_GTQSS_BackendServerSetting.Value = int.Parse(BODYS[9]);
-                        IPC_BackupServerIP_GB_GTQSS_BackendServerSetting.SetAddressBytes(System.Net.IPAddress.Parse(BODYS[10].Equals("0.0.0.0") ? "192.0.0.0" : BODYS[10]).GetAddressBytes());
-                        NUD_BackupServerPort_GB_GTQSS_BackendServerSetting.Value = int.Parse(BODYS[11]);
+                        NUD_MainServerPort_GB_GTQSS_BackendServerSetting.Value = (BODYS[9] == "") ? 0 : int.Parse(BODYS[9]);
+                        if (BODYS[10] == "") IPC_BackupServerIP_GB_GTQSS_BackendServerSetting.Text = "";
+                        else IPC_BackupServerIP_GB_GTQSS_BackendServerSetting.SetAddressBytes(System.Net.IPAddress.Parse(BODYS[10].Equals("0.0.0.0") ? "192.0.0.0" : BODYS[10]).GetAddressBytes());
+                        NUD_BackupServerPort_GB_GTQSS_BackendServerSetting.Value = (BODYS[11] == "") ? 0 : int.Parse(BODYS[11]);
                         TB_SMSGateway_GB_GTQSS_OtherSetting.Text = BODYS[12];
                         NUD_HeartbeatInterval_GB_GTQSS_OtherSetting.Value = int.Parse(BODYS[13]);
                         CB_SACKEnable_GB_GTQSS_OtherSetting.Checked = (int.Parse(BODYS[14]) > 0);

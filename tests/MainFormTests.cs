@@ -162,6 +162,16 @@ public class MainFormTests
             Assert.Equal(command, f.Get<Dictionary<string, string>>("dicCommandList")["GTCFG"]);
             Assert.Equal("IMEI: 862170010000001", f.Get<ToolStripStatusLabel>("TSSL_IMEI").Text);
         }
+        using (FormDriver f = new FormDriver())
+        {
+            // An unset backup server comes back as empty fields, and the fields after it still fill.
+            f.Get<Control>("IPC_BackupServerIP_GB_GTQSS_BackendServerSetting").Text = "10.0.0.2";
+            f.Call("UpdateReadDataInner", "GTQSS", " 0A0100,862170010000001,apn,,,1,,0,10.0.0.1,,,,+1555,30,1".Split(','), "");
+            f.Call("UpdateReadDataInner", "GTSRI", " 0A0100,862170010000001,1,,0,10.0.0.1,5000,,,+1666,30,1".Split(','), "");
+            Assert.Equal("", f.Get<Control>("IPC_BackupServerIP_GB_GTQSS_BackendServerSetting").Text);
+            Assert.Equal("+1555", f.Get<TextBox>("TB_SMSGateway_GB_GTQSS_OtherSetting").Text);
+            Assert.Equal("+1666", f.Get<TextBox>("TB_SMSGateway_GB_GTSRI_OtherSetting").Text);
+        }
     }
 
     [Fact]
