@@ -19,8 +19,8 @@ namespace GL200MT
         private Dictionary<string, object[]> dicCommandFields;
 
         private READDATA_GTGEO_ITEM[] READDATA_GTGEO_ITEM_LIST = new READDATA_GTGEO_ITEM[5];
-        private READDATA_GTCMD_IMEI[] READDATA_GTCMD_ITME_LIST = new READDATA_GTCMD_IMEI[32];
-        private READDATA_GTUDF_IMEI[] READDATA_GTUDF_ITME_LIST = new READDATA_GTUDF_IMEI[32];
+        private READDATA_GTCMD_IMEI[] READDATA_GTCMD_ITEM_LIST = new READDATA_GTCMD_IMEI[32];
+        private READDATA_GTUDF_IMEI[] READDATA_GTUDF_ITEM_LIST = new READDATA_GTUDF_IMEI[32];
 
         private Dictionary<string, object[]> CommandFields()
         {
@@ -66,7 +66,7 @@ namespace GL200MT
                 { "GTFKS", new object[] { CB_PowerKeyMode_GB_GTFKS_MainSettings, CB_FullPowerUp_GB_GTFKS_MainSettings, CB_FunctionKeyMode_GB_GTFKS_MainSettings } },
                 { "GTWLT", new object[] { CB_CallFilter_GB_WLT_MainSettings }.Concat(WHITE_CALL_LIST_DIRECT_NUMBER_LIST).ToArray() },
                 { "GTGLM", new object[] { CB_GoogleMode_GB_GLM_MainSettings }.Concat(GOOGLE_LINK_DIRECT_NUMBER_LIST).ToArray() },
-                { "GTNTS", new object[] { CB_Enable_GB_GTNTS_MainSettings, NUD_RssiThrehold_GB_GTNTS_MainSettings, NUD_Interval_GB_GTNTS_MainSettings,
+                { "GTNTS", new object[] { CB_Enable_GB_GTNTS_MainSettings, NUD_RssiThreshold_GB_GTNTS_MainSettings, NUD_Interval_GB_GTNTS_MainSettings,
                     TB_Oper1_GB_GTNTS_MainSettings, TB_Oper2_GB_GTNTS_MainSettings, TB_Oper3_GB_GTNTS_MainSettings, NUM_GSMinterval_GTNTS } },
                 { "GTCMD", null },
                 { "GTUDF", null },
@@ -120,7 +120,7 @@ namespace GL200MT
                     break;
                 case "GTCMD":
                     id = (int)NUM_StoreCmdId_GTCMD.Value;
-                    records = READDATA_GTCMD_ITME_LIST;
+                    records = READDATA_GTCMD_ITEM_LIST;
                     record = new READDATA_GTCMD_IMEI
                     {
                         Mode = COB_Mode_GTCMD.SelectedIndex,
@@ -130,7 +130,7 @@ namespace GL200MT
                     break;
                 case "GTUDF":
                     id = (int)NUM_GroupId_GTUDF.Value;
-                    records = READDATA_GTUDF_ITME_LIST;
+                    records = READDATA_GTUDF_ITEM_LIST;
                     record = new READDATA_GTUDF_IMEI
                     {
                         mode = COB_Mode_GTUDF.SelectedIndex,

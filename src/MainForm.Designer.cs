@@ -18,7 +18,7 @@ namespace GL200MT
         private Button btnRead, btnExecuteCmd;
         private ToolStripComboBox TSCB_PortName;
         private ToolStripButton TSB_SwitchConnection;
-        private ToolStripSplitButton TSSB_RealAll, TSSB_ExecuteAll;
+        private ToolStripSplitButton TSSB_ReadAll, TSSB_ExecuteAll;
         private ToolStripStatusLabel TSSL_IMEI, TSSL_Version, atLastCommand, TSSL_Result;
         private NotifyIcon NI_Main;
         private Timer TIMER_COMHangup;
@@ -59,7 +59,7 @@ namespace GL200MT
             NUD_Interval_GB_GTDOG_BasicSetting, NUD_GSMInterval_GB_GTDOG_OtherSetting, NUD_PdpInterval_GB_GTDOG_OtherSetting,
             NUD_NonMovementDuration_GB_GTNMD_MainSettings, NUD_MovementDuration_GB_GTNMD_MainSettings, NUD_MovementThreshold_GB_GTNMD_MainSettings,
             NUD_RestFixInterval_GB_GTNMD_MainSettings, NUD_RestSendInterval_GB_GTNMD_MainSettings, NUD_pmRestThreshold_GB_GTNMD_MainSettings,
-            NUD_pmMotionThreshold_GB_GTNMD_MainSettings, NUD_RssiThrehold_GB_GTNTS_MainSettings, NUD_Interval_GB_GTNTS_MainSettings,
+            NUD_pmMotionThreshold_GB_GTNMD_MainSettings, NUD_RssiThreshold_GB_GTNTS_MainSettings, NUD_Interval_GB_GTNTS_MainSettings,
             NUM_GSMinterval_GTNTS, NUM_StoreCmdId_GTCMD, NUM_GroupId_GTUDF, NUM_DebounceTime_GTUDF, NUM_Duration_GTOWH, NUM_ToggleTimes_GTOWH,
             NUD_OffTime_GB_GTSFM_MainSettings, NUD_OnTime_GB_GTSFM_MainSettings, NUD_SFAlt_GB_GTSFM_MainSettings, NUD_SFSpeed_GB_GTSFM_MainSettings;
         private TextBox TB_APN_GB_GTBSI_GPRSSetting, TB_APNUserName_GB_GTBSI_GPRSSetting, TB_APNPassword_GB_GTBSI_GPRSSetting,
@@ -297,7 +297,7 @@ namespace GL200MT
             TP_GTNTS = Page("GTNTS");
             g = Group(TP_GTNTS, "Main Settings");
             CB_Enable_GB_GTNTS_MainSettings = Add(g, "Enable", new CheckBox());
-            NUD_RssiThrehold_GB_GTNTS_MainSettings = Add(g, "RSSI Threshold", Num());
+            NUD_RssiThreshold_GB_GTNTS_MainSettings = Add(g, "RSSI Threshold", Num());
             NUD_Interval_GB_GTNTS_MainSettings = Add(g, "Interval", Num());
             TB_Oper1_GB_GTNTS_MainSettings = Add(g, "Operator 1", new TextBox());
             TB_Oper2_GB_GTNTS_MainSettings = Add(g, "Operator 2", new TextBox());
@@ -382,13 +382,13 @@ namespace GL200MT
             TSCB_PortName = new ToolStripComboBox { ToolTipText = "Port name" };
             TSCB_PortName.Items.AddRange(System.IO.Ports.SerialPort.GetPortNames());
             TSB_SwitchConnection = new ToolStripButton("Connect");
-            TSSB_RealAll = new ToolStripSplitButton("Read All") { Enabled = false };
+            TSSB_ReadAll = new ToolStripSplitButton("Read All") { Enabled = false };
             TSSB_ExecuteAll = new ToolStripSplitButton("Execute All");
             TSB_SwitchConnection.Click += TSB_SwitchConnection_Click;
-            TSSB_RealAll.ButtonClick += TSSB_RealAll_ButtonClick;
+            TSSB_ReadAll.ButtonClick += TSSB_ReadAll_ButtonClick;
             TSSB_ExecuteAll.ButtonClick += TSSB_ExecuteAll_ButtonClick;
             ToolStrip tools = new ToolStrip();
-            tools.Items.AddRange(new ToolStripItem[] { new ToolStripLabel("Port"), TSCB_PortName, TSB_SwitchConnection, TSSB_RealAll, TSSB_ExecuteAll });
+            tools.Items.AddRange(new ToolStripItem[] { new ToolStripLabel("Port"), TSCB_PortName, TSB_SwitchConnection, TSSB_ReadAll, TSSB_ExecuteAll });
 
             TSSL_IMEI = new ToolStripStatusLabel("IMEI: -");
             TSSL_Version = new ToolStripStatusLabel("Version: -");

@@ -34,7 +34,7 @@ namespace GL200MT
             {
                 spCOM.Close();
                 TSB_SwitchConnection.Text = "Connect";
-                TSB_SwitchConnection.Enabled = TSSB_RealAll.Enabled = TSSB_ExecuteAll.Enabled = false;
+                TSB_SwitchConnection.Enabled = TSSB_ReadAll.Enabled = TSSB_ExecuteAll.Enabled = false;
                 TIMER_COMHangup.Enabled = true;
                 return;
             }
@@ -53,7 +53,7 @@ namespace GL200MT
             new Thread(ReadPort) { IsBackground = true }.Start(spCOM);
             TSB_SwitchConnection.Text = "Disconnect";
             InitOpenComPort();
-            TSSB_ExecuteAll.Enabled = TSSB_RealAll.Enabled = true;
+            TSSB_ExecuteAll.Enabled = TSSB_ReadAll.Enabled = true;
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace GL200MT
             ExecuteCmd("AT+" + TC_MainLayout.SelectedTab.Text + "?", "Read " + TC_MainLayout.SelectedTab.Text, CommandType.ComplexCommand);
         }
 
-        private void TSSB_RealAll_ButtonClick(object sender, EventArgs e)
+        private void TSSB_ReadAll_ButtonClick(object sender, EventArgs e)
         {
             List<KeyValuePair<string, string>> commands = new List<KeyValuePair<string, string>>();
             for (int i = 1; i < TC_MainLayout.TabPages.Count; i++)
@@ -153,7 +153,7 @@ namespace GL200MT
 
         private void ExecuteGTUDFAll()
         {
-            ExecuteBatch("Write ", RecordCommands("GTUDF", READDATA_GTUDF_ITME_LIST));
+            ExecuteBatch("Write ", RecordCommands("GTUDF", READDATA_GTUDF_ITEM_LIST));
         }
 
         private void ExecuteGTGEOAll()
@@ -163,7 +163,7 @@ namespace GL200MT
 
         private void ExecuteGTCMDAll()
         {
-            ExecuteBatch("Write ", RecordCommands("GTCMD", READDATA_GTCMD_ITME_LIST));
+            ExecuteBatch("Write ", RecordCommands("GTCMD", READDATA_GTCMD_ITEM_LIST));
         }
 
         private void ExecuteGTIOBAll()
@@ -190,7 +190,7 @@ namespace GL200MT
             UpdateCurrentStatus("", "", (iTotalExecutiveCommandCounter - dicCommands.Count) + "/" + iTotalExecutiveCommandCounter + " " + result);
             if (dicCommands.Count == 0)
             {
-                TSSB_RealAll.Enabled = true;
+                TSSB_ReadAll.Enabled = true;
                 TSSB_ExecuteAll.Enabled = true;
                 btnExecuteCmd.Enabled = true;
                 bBATExecuting = false;

@@ -294,7 +294,7 @@ namespace GL200MT
                         break;
                     case "GTNTS":
                         CB_Enable_GB_GTNTS_MainSettings.Checked = (int.Parse(BODYS[2]) > 0);
-                        NUD_RssiThrehold_GB_GTNTS_MainSettings.Value = int.Parse(BODYS[3]);
+                        NUD_RssiThreshold_GB_GTNTS_MainSettings.Value = int.Parse(BODYS[3]);
                         NUD_Interval_GB_GTNTS_MainSettings.Value = int.Parse(BODYS[4]);
                         TB_Oper1_GB_GTNTS_MainSettings.Text = BODYS[5];
                         TB_Oper2_GB_GTNTS_MainSettings.Text = BODYS[6];
@@ -548,7 +548,7 @@ namespace GL200MT
             // queued. The total count is what the reply handler counts down against.
             if (dicCommands.Count > 0)
             {
-                TSSB_RealAll.Enabled = false;
+                TSSB_ReadAll.Enabled = false;
                 TSSB_ExecuteAll.Enabled = false;
                 btnExecuteCmd.Enabled = false;
                 bBATExecuting = true;

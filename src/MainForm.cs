@@ -291,9 +291,9 @@ namespace GL200MT
         private void NUM_StoreCmdId_GTCMD_ValueChanged(object sender, EventArgs e)
         {
             // The spin-box value is used directly as a list index, so its Minimum and Maximum must
-            // stay within the bounds of READDATA_GTCMD_ITME_LIST or this line throws. A null entry
+            // stay within the bounds of READDATA_GTCMD_ITEM_LIST or this line throws. A null entry
             // means no record has been read for that id.
-            READDATA_GTCMD_IMEI datareadEachStocmd = READDATA_GTCMD_ITME_LIST[System.Convert.ToInt32(this.NUM_StoreCmdId_GTCMD.Value)];
+            READDATA_GTCMD_IMEI datareadEachStocmd = READDATA_GTCMD_ITEM_LIST[System.Convert.ToInt32(this.NUM_StoreCmdId_GTCMD.Value)];
             if (datareadEachStocmd != null)
             {
                 COB_Mode_GTCMD.SelectedIndex = datareadEachStocmd.Mode;
@@ -310,7 +310,7 @@ namespace GL200MT
         {
             // This is NUM_GroupId_GTUDF's change handler, and the group id is the index. A null
             // entry means nothing has been read for that group, and the form falls back to defaults.
-            READDATA_GTUDF_IMEI datareadEachStocmd = READDATA_GTUDF_ITME_LIST[System.Convert.ToInt32(this.NUM_GroupId_GTUDF.Value)];
+            READDATA_GTUDF_IMEI datareadEachStocmd = READDATA_GTUDF_ITEM_LIST[System.Convert.ToInt32(this.NUM_GroupId_GTUDF.Value)];
             if (datareadEachStocmd != null)
             {
                 COB_Mode_GTUDF.SelectedIndex = datareadEachStocmd.mode;

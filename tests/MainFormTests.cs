@@ -137,7 +137,7 @@ public class MainFormTests
             // A read reply for group 3 shows that group whole and keeps it beside group 1.
             f.Call("UpdateReadDataInner", "GTUDF", " 0A0100,862170010000001,1,3,5,7,,,9,1".Split(','), "");
             Assert.Equal("AT+GTUDF=1,3,5,7,,,9,1", f.Get<TextBox>("TB_Command").Text);
-            Assert.Equal("AT+GTUDF=1,1,2,0,,,8,0", f.Get<GL200MT.READDATA_GTUDF_IMEI[]>("READDATA_GTUDF_ITME_LIST")[1].ToString());
+            Assert.Equal("AT+GTUDF=1,1,2,0,,,8,0", f.Get<GL200MT.READDATA_GTUDF_IMEI[]>("READDATA_GTUDF_ITEM_LIST")[1].ToString());
         }
     }
 
@@ -181,7 +181,7 @@ public class MainFormTests
         using (FormDriver f = new FormDriver())
         {
             device.Connect(f);
-            Assert.True(f.Get<ToolStripSplitButton>("TSSB_RealAll").Enabled);
+            Assert.True(f.Get<ToolStripSplitButton>("TSSB_ReadAll").Enabled);
             Assert.Equal("Version: 0A0100", f.Get<ToolStripStatusLabel>("TSSL_Version").Text);
 
             f.Click("GTBSI");
@@ -216,7 +216,7 @@ public class MainFormTests
             Dictionary<string, string> batch = f.Get<Dictionary<string, string>>("dicCommands");
             Assert.Equal(new[] { "Read Version", "Read IMEI", "GTUDF0", "GTUDF1" }, batch.Values);
             Assert.False(f.Get<Button>("btnExecuteCmd").Enabled);
-            Assert.False(f.Get<ToolStripSplitButton>("TSSB_RealAll").Enabled);
+            Assert.False(f.Get<ToolStripSplitButton>("TSSB_ReadAll").Enabled);
             f.WaitFor(() => batch.Count == 0);
             Assert.True(f.Get<Button>("btnExecuteCmd").Enabled);
             Assert.True(f.Get<ToolStripSplitButton>("TSSB_ExecuteAll").Enabled);
