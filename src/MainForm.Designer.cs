@@ -313,7 +313,7 @@ namespace GL200MT
             TP_GTUDF = Page("GTUDF");
             g = Group(TP_GTUDF, "User Define Function");
             COB_Mode_GTUDF = Add(g, "Mode", Combo(3));
-            NUM_GroupId_GTUDF = Add(g, "Group ID", Num(31), NUM_StoreCmdId_GTUDF_ValueChanged);
+            NUM_GroupId_GTUDF = Add(g, "Group ID", Num(31), NUM_GroupId_GTUDF_ValueChanged);
             CB_InputIdMaskCheckAll_GTUDF = CheckAll(g, CB_InputIdMaskCheckAll_GTUDF_Click);
             CLB_InputIdMask_GTUDF = Add(g, "Input ID Mask", Bits(8));
             NUM_DebounceTime_GTUDF = Add(g, "Debounce Time", Num());

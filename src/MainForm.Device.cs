@@ -184,7 +184,7 @@ namespace GL200MT
             return commands;
         }
 
-        private void MainForm_OnExecuteATCommand_UDF(string key, string result)
+        private void MainForm_OnExecuteATCommand_Batch(string key, string result)
         {
             if (!dicCommands.Remove(key)) return;
             UpdateCurrentStatus("", "", (iTotalExecutiveCommandCounter - dicCommands.Count) + "/" + iTotalExecutiveCommandCounter + " " + result);

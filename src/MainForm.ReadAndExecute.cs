@@ -119,13 +119,13 @@ namespace GL200MT
                         NUD_DebounceTime_1_GB_GTDIS_InputSetting.Value = int.Parse(BODYS[4]);
                         break;
                     case "GTTMA":
-                        string val = BODYS[2];
+                        string timeZone = BODYS[2];
                         // The time zone field is a sign followed by two hour digits and two minute
                         // digits. For "+0530" this gives sign index 0, hour 5 and minute 30. Any
                         // character other than '+' selects index 1.
-                        CB_Sign_GB_GTTMA_BasicSetting.SelectedIndex = (val.Substring(0, 1) == "+") ? 0 : 1;
-                        NUD_HourOffset_GB_GTTMA_BasicSetting.Value = int.Parse(val.Substring(1, 2));
-                        NUD_MinuteOffset_GB_GTTMA_BasicSetting.Value = int.Parse(val.Substring(3, 2));
+                        CB_Sign_GB_GTTMA_BasicSetting.SelectedIndex = (timeZone.Substring(0, 1) == "+") ? 0 : 1;
+                        NUD_HourOffset_GB_GTTMA_BasicSetting.Value = int.Parse(timeZone.Substring(1, 2));
+                        NUD_MinuteOffset_GB_GTTMA_BasicSetting.Value = int.Parse(timeZone.Substring(3, 2));
                         CB_DaylightSaving_GB_GTTMA_BasicSetting.Checked = int.Parse(BODYS[3]) > 0;
                         // The UTC time box is cleared because this reply carries no time to show.
                         TB_UTCTime_GB_GTTMA_BasicSetting.Text = "";
@@ -324,12 +324,12 @@ namespace GL200MT
                     case "GTOWH":
                         CB_Mode_GB_GTOWH_BasicSetting.SelectedIndex =  int.Parse(BODYS[2]);
 
-                        int value2 = System.Convert.ToInt32(BODYS[3], 16);
+                        int dayOfWorkMask = System.Convert.ToInt32(BODYS[3], 16);
 
                         System.Windows.Forms.CheckedListBox.ObjectCollection items6 = CLB_DayOfWork_GB_GTOWH_BasicSetting.Items;
                         for (int i = 0; i < items6.Count; i++)
                         {
-                            CLB_DayOfWork_GB_GTOWH_BasicSetting.SetItemChecked(i, (value2 & (1 << i)) > 0);
+                            CLB_DayOfWork_GB_GTOWH_BasicSetting.SetItemChecked(i, (dayOfWorkMask & (1 << i)) > 0);
                         }
                         TB_WorkingHoursStart1_GB_GTOWH_BasicSetting.Text = BODYS[4];
                         TB_WorkingHoursEnd1_GB_GTOWH_BasicSetting.Text = BODYS[5];
@@ -510,8 +510,8 @@ namespace GL200MT
 
             // Removing the handler before adding it means repeated runs keep exactly one
             // subscription, so each reply is handled once.
-            OnExecuteATCommand -= new UpdateATCommand(this.MainForm_OnExecuteATCommand_UDF);
-            OnExecuteATCommand += new UpdateATCommand(this.MainForm_OnExecuteATCommand_UDF);
+            OnExecuteATCommand -= new UpdateATCommand(this.MainForm_OnExecuteATCommand_Batch);
+            OnExecuteATCommand += new UpdateATCommand(this.MainForm_OnExecuteATCommand_Batch);
             string AtHead = "";
             //Close SlowClockControl
             if (Program.bEnableSlowClockControl)

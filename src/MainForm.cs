@@ -306,18 +306,18 @@ namespace GL200MT
             }
         }
 
-        private void NUM_StoreCmdId_GTUDF_ValueChanged(object sender, EventArgs e)
+        private void NUM_GroupId_GTUDF_ValueChanged(object sender, EventArgs e)
         {
-            // This is NUM_GroupId_GTUDF's change handler, and the group id is the index. A null
-            // entry means nothing has been read for that group, and the form falls back to defaults.
-            READDATA_GTUDF_IMEI datareadEachStocmd = READDATA_GTUDF_ITEM_LIST[System.Convert.ToInt32(this.NUM_GroupId_GTUDF.Value)];
-            if (datareadEachStocmd != null)
+            // The group id is the index. A null entry means nothing has been read for that group,
+            // and the form falls back to defaults.
+            READDATA_GTUDF_IMEI datareadEachGroup = READDATA_GTUDF_ITEM_LIST[System.Convert.ToInt32(this.NUM_GroupId_GTUDF.Value)];
+            if (datareadEachGroup != null)
             {
-                COB_Mode_GTUDF.SelectedIndex = datareadEachStocmd.mode;
+                COB_Mode_GTUDF.SelectedIndex = datareadEachGroup.mode;
 
                 #region 每筆CheckBox InputIdMask
 
-                long t_inputIdmask = datareadEachStocmd.int_mask;
+                long t_inputIdmask = datareadEachGroup.int_mask;
                 CheckedListBox.ObjectCollection t_itemsIn = CLB_InputIdMask_GTUDF.Items;
                 for (int i = 0; i < t_itemsIn.Count; i++)
                 {
@@ -329,11 +329,11 @@ namespace GL200MT
 
                 #endregion
 
-                NUM_DebounceTime_GTUDF.Value = (decimal)datareadEachStocmd.debounce;
+                NUM_DebounceTime_GTUDF.Value = (decimal)datareadEachGroup.debounce;
 
                 #region 每筆CheckBox StocmdIdMask
 
-                long t_stocmdIdmask = datareadEachStocmd.sto_mask;
+                long t_stocmdIdmask = datareadEachGroup.sto_mask;
                 CheckedListBox.ObjectCollection t_items = CLB_StocmdIdMask_GTUDF.Items;
                 for (int i = 0; i < t_items.Count; i++)
                 {
@@ -344,7 +344,7 @@ namespace GL200MT
 
                 #endregion
 
-                COB_StocmdAck_GTUDF.SelectedIndex = datareadEachStocmd.sto_ack;
+                COB_StocmdAck_GTUDF.SelectedIndex = datareadEachGroup.sto_ack;
             }
             else
             {
