@@ -85,16 +85,14 @@ namespace GL200MT
                         // items 0 and 2. Items beyond bit 31 are never checked, because 1 << i
                         // wraps on int.
                         int ReportMask = System.Convert.ToInt32(BODYS[8], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items2 = CLB_ReportItemsMask_GB_GTCFG_MaskSetting.Items;
-                        for (int i = 0; i < items2.Count; i++)
+                        for (int i = 0; i < CLB_ReportItemsMask_GB_GTCFG_MaskSetting.Items.Count; i++)
                         {
                             CLB_ReportItemsMask_GB_GTCFG_MaskSetting.SetItemChecked(i, (ReportMask & (1 << i)) > 0);
                         }
                         CB_GSMReport_GB_GTCFG_WorkingStatus.SelectedIndex = int.Parse(BODYS[9]);
                         // Field 10 is skipped, and the event mask is read from field 11.
                         int EventMask = System.Convert.ToInt32(BODYS[11], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items3 = CLB_EventMask_GB_GTCFG_MaskSetting.Items;
-                        for (int j = 0; j < items3.Count; j++)
+                        for (int j = 0; j < CLB_EventMask_GB_GTCFG_MaskSetting.Items.Count; j++)
                         {
                             CLB_EventMask_GB_GTCFG_MaskSetting.SetItemChecked(j, (EventMask & (1 << j)) > 0);
                         }
@@ -140,8 +138,7 @@ namespace GL200MT
                         NUD_CheckInterval2_GB_GTFRI_BasicSetting.Value = int.Parse(BODYS[8]);
                         NUD_SendInterval2_GB_GTFRI_BasicSetting.Value = int.Parse(BODYS[9]);
                         int FRIMask = System.Convert.ToInt32(BODYS[10], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items4 = CLB_ReportMask_GB_GTFRI_OtherSettings.Items;
-                        for (int k = 0; k < items4.Count; k++)
+                        for (int k = 0; k < CLB_ReportMask_GB_GTFRI_OtherSettings.Items.Count; k++)
                         {
                             CLB_ReportMask_GB_GTFRI_OtherSettings.SetItemChecked(k, (FRIMask & (1 << k)) > 0);
                         }
@@ -249,8 +246,7 @@ namespace GL200MT
                         break;
                     case "GTNMD":
                         int modeMask = System.Convert.ToInt32(BODYS[2], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items5 = CLB_Mode_GB_GTNMD_MainSettings.Items;
-                        for (int i = 0; i < items5.Count; i++)
+                        for (int i = 0; i < CLB_Mode_GB_GTNMD_MainSettings.Items.Count; i++)
                         {
                             CLB_Mode_GB_GTNMD_MainSettings.SetItemChecked(i, (modeMask & (1 << i)) > 0);
                         }
@@ -306,16 +302,14 @@ namespace GL200MT
                         // the fields below then overwrite.
                         NUM_GroupId_GTUDF.Value = int.Parse(BODYS[3]);
                         int inputMask = System.Convert.ToInt32(BODYS[4], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items_Input = CLB_InputIdMask_GTUDF.Items;
-                        for (int i = 0; i < items_Input.Count; i++)
+                        for (int i = 0; i < CLB_InputIdMask_GTUDF.Items.Count; i++)
                             CLB_InputIdMask_GTUDF.SetItemChecked(i, (inputMask & (1 << i)) > 0);
                         
                         // The output mask is parsed as a long, but 1 << i is an int shift and
                         // wraps after bit 31. Items 32 and above therefore test the same bits as
                         // items 0 and up.
                         long outMask = Convert.ToInt64(BODYS[8], 16);
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items_Out = CLB_StocmdIdMask_GTUDF.Items;
-                        for (int i = 0; i < items_Out.Count; i++)
+                        for (int i = 0; i < CLB_StocmdIdMask_GTUDF.Items.Count; i++)
                             CLB_StocmdIdMask_GTUDF.SetItemChecked(i, (outMask & (1 << i)) > 0);
                         COB_Mode_GTUDF.SelectedIndex = int.Parse(BODYS[2]);
                         NUM_DebounceTime_GTUDF.Value = int.Parse(BODYS[5]);
@@ -326,8 +320,7 @@ namespace GL200MT
 
                         int dayOfWorkMask = System.Convert.ToInt32(BODYS[3], 16);
 
-                        System.Windows.Forms.CheckedListBox.ObjectCollection items6 = CLB_DayOfWork_GB_GTOWH_BasicSetting.Items;
-                        for (int i = 0; i < items6.Count; i++)
+                        for (int i = 0; i < CLB_DayOfWork_GB_GTOWH_BasicSetting.Items.Count; i++)
                         {
                             CLB_DayOfWork_GB_GTOWH_BasicSetting.SetItemChecked(i, (dayOfWorkMask & (1 << i)) > 0);
                         }
@@ -349,9 +342,9 @@ namespace GL200MT
                 // A reply to the IMEI and version read rebuilds the command box without the READ
                 // tag. Every other reply is tagged READ.
                 if (atLastCommand.Text.Equals("Read IMEI & Version"))
-                    UpdateCommandBox(cmdHead.ToString(), null, "");
+                    UpdateCommandBox(CMD_HEAD, null, "");
                 else
-                    UpdateCommandBox(cmdHead.ToString(), null, "READ");
+                    UpdateCommandBox(CMD_HEAD, null, "READ");
 
                 // Field 1 and field 0 are passed in this order, so replies with fewer than two
                 // fields skip the status update.
@@ -456,8 +449,7 @@ namespace GL200MT
             int iCheckedCount = 0;
             if (sender.Equals(this.CLB_StocmdIdMask_GTUDF))
             {
-                System.Windows.Forms.CheckedListBox.ObjectCollection items = this.CLB_StocmdIdMask_GTUDF.Items;
-                for (int i = 0; i < items.Count; i++)
+                for (int i = 0; i < CLB_StocmdIdMask_GTUDF.Items.Count; i++)
                     if (CLB_StocmdIdMask_GTUDF.GetItemChecked(i))
                         iCheckedCount++;
                 // Caps the output list at five checked items. When five are already checked, any

@@ -145,7 +145,7 @@ namespace GL200MT
         {
             // This queries the device identity and version first, and only then fills the command
             // boxes.
-            ExecuteCmd(string.Format("AT", ""), "Read IMEI & Version", CommandType.ComplexCommand);
+            ExecuteCmd("AT", "Read IMEI & Version", CommandType.ComplexCommand);
 
             //將每個Tab中都放上指令
             foreach (System.Windows.Forms.TabPage Tab in TC_MainLayout.TabPages)
@@ -317,29 +317,25 @@ namespace GL200MT
 
                 #region 每筆CheckBox InputIdMask
 
-                long t_inputIdmask = datareadEachGroup.int_mask;
-                CheckedListBox.ObjectCollection t_itemsIn = CLB_InputIdMask_GTUDF.Items;
-                for (int i = 0; i < t_itemsIn.Count; i++)
+                for (int i = 0; i < CLB_InputIdMask_GTUDF.Items.Count; i++)
                 {
                     // Bit i of the mask checks item i. For example, a mask of 5 (binary 101)
                     // checks items 0 and 2. The shift uses a long so that lists with more than 32
                     // items still map to the right bit.
-                    CLB_InputIdMask_GTUDF.SetItemChecked(i, ((t_inputIdmask & (1L << i)) > 0));
+                    CLB_InputIdMask_GTUDF.SetItemChecked(i, ((datareadEachGroup.int_mask & (1L << i)) > 0));
                 }
 
                 #endregion
 
-                NUM_DebounceTime_GTUDF.Value = (decimal)datareadEachGroup.debounce;
+                NUM_DebounceTime_GTUDF.Value = datareadEachGroup.debounce;
 
                 #region 每筆CheckBox StocmdIdMask
 
-                long t_stocmdIdmask = datareadEachGroup.sto_mask;
-                CheckedListBox.ObjectCollection t_items = CLB_StocmdIdMask_GTUDF.Items;
-                for (int i = 0; i < t_items.Count; i++)
+                for (int i = 0; i < CLB_StocmdIdMask_GTUDF.Items.Count; i++)
                 {
                     // This uses the same bit-to-item mapping as the input mask. The long shift
                     // keeps items 32 to 63 correct; beyond 64 items the shift count wraps around.
-                    CLB_StocmdIdMask_GTUDF.SetItemChecked(i, ((t_stocmdIdmask & (1L << i)) > 0));
+                    CLB_StocmdIdMask_GTUDF.SetItemChecked(i, ((datareadEachGroup.sto_mask & (1L << i)) > 0));
                 }
 
                 #endregion
@@ -349,28 +345,23 @@ namespace GL200MT
             else
             {
                 this.COB_Mode_GTUDF.SelectedIndex = 0;
-                // With a zero mask every test is false, so this loop simply unchecks every item.
-                int t_inputIdmask = 0;
 
                 #region 每筆CheckBox InputIdMask
 
-                CheckedListBox.ObjectCollection t_itemsIn = CLB_InputIdMask_GTUDF.Items;
-                for (int i = 0; i < t_itemsIn.Count; i++)
+                for (int i = 0; i < CLB_InputIdMask_GTUDF.Items.Count; i++)
                 {
-                    CLB_InputIdMask_GTUDF.SetItemChecked(i, ((t_inputIdmask & (1 << i)) > 0));
+                    CLB_InputIdMask_GTUDF.SetItemChecked(i, false);
                 }
 
                 #endregion
 
                 NUM_DebounceTime_GTUDF.Value = 0;
-                int t_stocmdIdmask = 0;
 
                 #region 每筆CheckBox StocmdIdMask
 
-                CheckedListBox.ObjectCollection t_items = CLB_StocmdIdMask_GTUDF.Items;
-                for (int i = 0; i < t_items.Count; i++)
+                for (int i = 0; i < CLB_StocmdIdMask_GTUDF.Items.Count; i++)
                 {
-                    CLB_StocmdIdMask_GTUDF.SetItemChecked(i, ((t_stocmdIdmask & (1 << i)) > 0));
+                    CLB_StocmdIdMask_GTUDF.SetItemChecked(i, false);
                 }
 
                 #endregion
@@ -394,8 +385,8 @@ namespace GL200MT
                 // configured ranges.
                 this.NUD_Longitude_GB_GTGEO_GeoFenceSetting.Value = readData.Longitude;
                 this.NUD_Latitude_GB_GTGEO_GeoFenceSetting.Value = readData.Latitude;
-                this.NUD_Radius_GB_GTGEO_GeoFenceSetting.Value = (decimal)readData.Radius;
-                this.NUD_CheckInterval_GB_GTGEO_GeoFenceSetting.Value = (decimal)readData.CheckInterval;
+                this.NUD_Radius_GB_GTGEO_GeoFenceSetting.Value = readData.Radius;
+                this.NUD_CheckInterval_GB_GTGEO_GeoFenceSetting.Value = readData.CheckInterval;
                 this.CHB_StateMode_GB_GTGEO_GeoFenceSetting.SelectedIndex = readData.StateMode;
             }
             else
